@@ -27,12 +27,10 @@ namespace Easy_Audio_to_Text_Converter.Model
         public static bool processGETRequest(string text, string audioSaveFile, string format, int sampleRate, string token, string appkey)
         {
             bool boolsuccess = false;
-            string host = "https://nls-gateway.cn-shanghai.aliyuncs.com/stream/v1/tts";
+            string host = Helper.AppHelper.AliYunTTSHost;
             host += "?appkey=" + appkey;
             host += "&token=" + token;
-            // The text is appended without URL encoding, so characters such as '&', '#' or spaces
-            // in it change how the query is split.
-            host += "&text=" + text;
+            host += "&text=" + AliSpeedToken.percentEncode(text);
             host += "&format=" + format;
             host += "&sample_rate=" + sampleRate.ToString();
             // Voice, volume, speech rate and pitch come from shared application settings, not from
@@ -100,16 +98,24 @@ namespace Easy_Audio_to_Text_Converter.Model
         internal static string ProcessGETAliTokenRequest(string queryString)
         {
             string tokenStr = "";
-            string url = "http://nls-meta.cn-shanghai.aliyuncs.com" + "/" + "?" + queryString;
+            string url = Helper.AppHelper.AliYunTokenHost + "/" + "?" + queryString;
             Encoding Ec = Encoding.UTF8;
 
             HttpWebRequest webReq = (HttpWebRequest)WebRequest.Create(url);
             webReq.Method = "GET";
             webReq.Accept = "text/html, application/xhtml+xml, */*";
             webReq.ContentType = "application/json";
-            // GetResponse throws a WebException for 4xx and 5xx statuses, so the else branch only
-            // sees statuses that do not throw.
-            HttpWebResponse webResp = (HttpWebResponse)webReq.GetResponse();
+            // GetResponse throws a WebException for 4xx and 5xx statuses; its response, when the
+            // service answered, goes to the else branch.
+            HttpWebResponse webResp;
+            try
+            {
+                webResp = (HttpWebResponse)webReq.GetResponse();
+            }
+            catch (WebException ex) when (ex.Response != null)
+            {
+                webResp = (HttpWebResponse)ex.Response;
+            }
 
             if (webResp.StatusCode.ToString().Equals("OK"))
             {
@@ -139,7 +145,7 @@ namespace Easy_Audio_to_Text_Converter.Model
                     // prase json.
                     JObject val = (JObject)JsonConvert.DeserializeObject(retJson);
                     string msg = val["ErrMsg"].ToString();
-                    System.Windows.MessageBox.Show(msg, "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Asterisk);
+                    System.Windows.Forms.MessageBox.Show(msg, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 }
             }
 
@@ -153,7 +159,7 @@ namespace Easy_Audio_to_Text_Converter.Model
         /// </summary>
         public static void processPOSTRequest(string text, string audioSaveFile, string format, int sampleRate, string token, string appkey)
         {
-            string host = "https://nls-gateway.cn-shanghai.aliyuncs.com/stream/v1/tts";
+            string host = Helper.AppHelper.AliYunTTSHost;
 
 
             var bodyValue = new JObject();

@@ -55,9 +55,9 @@ namespace Easy_Audio_to_Text_Converter.Model
             StringBuilder builder = new StringBuilder();
             foreach (char ch in text)
             {
-                // A character counts as needing encoding when UrlEncode lengthens it; letters,
-                // digits and "-_.!*()" stay one character long.
-                if (HttpUtility.UrlEncode(ch.ToString()).Length > 1)
+                // A character counts as needing encoding when UrlEncode changes it; letters,
+                // digits and "-_.!*()" stay as they are.
+                if (HttpUtility.UrlEncode(ch.ToString()) != ch.ToString())
                 {
                     builder.Append(HttpUtility.UrlEncode(ch.ToString(), Encoding.UTF8).ToUpper());
                 }
