@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 missing=""
-for need in mono:mono-complete xvfb-run:xvfb espeak-ng:espeak-ng lame:lame; do
+for need in mono:mono-complete xvfb-run:xvfb xauth:xauth espeak-ng:espeak-ng lame:lame; do
     command -v "${need%%:*}" >/dev/null || missing="$missing ${need#*:}"
 done
 if [ -n "$missing" ]; then
