@@ -8,7 +8,7 @@ namespace Easy_Audio_to_Text_Converter
 {
     /// <summary>
     /// Installs crash handlers before the main window is created, so that any exception from the UI
-    /// thread or a worker thread is logged and shown before the process ends.
+    /// thread or a worker thread is logged and shown before the application restarts.
     /// </summary>
     static class Program
     {
@@ -39,8 +39,7 @@ namespace Easy_Audio_to_Text_Converter
                 string str = GetExceptionMsg(exc, string.Empty);
                 LogHelper.RecordLog("log", str);
                 MessageBox.Show(str, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                // Exit code 0 is reported even though the application is ending on an error.
-                Environment.Exit(0);
+                Environment.Exit(1);
                 Application.Restart();
             }
 
@@ -56,8 +55,8 @@ namespace Easy_Audio_to_Text_Converter
             string str = GetExceptionMsg(e.Exception, e.ToString());
             LogHelper.RecordLog("log", str);
             MessageBox.Show(str, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            Environment.Exit(0);
             Application.Restart();
+            Environment.Exit(0);
         }
 
         /// <summary>
@@ -72,8 +71,8 @@ namespace Easy_Audio_to_Text_Converter
             string str = GetExceptionMsg(e.ExceptionObject as Exception, e.ToString());
             LogHelper.RecordLog("log", str);
             MessageBox.Show(str, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            Environment.Exit(0);
             Application.Restart();
+            Environment.Exit(0);
         }
 
         /// <summary>

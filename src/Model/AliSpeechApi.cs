@@ -66,12 +66,13 @@ namespace Easy_Audio_to_Text_Converter.Model
             if ("audio/mpeg".Equals(contentType))
             {
                 byte[] vData = response.Content.ReadAsByteArrayAsync().Result;
-                // FileMode.Create overwrites an existing file; if Write throws, the stream is not
-                // closed.
-                FileStream fs = new FileStream(audioSaveFile, FileMode.Create);
-                fs.Write(vData, 0, vData.Length);
-                fs.Flush();
-                fs.Close();
+                // FileMode.Create overwrites an existing file.
+                using (FileStream fs = new FileStream(audioSaveFile, FileMode.Create))
+                {
+                    fs.Write(vData, 0, vData.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 Console.WriteLine("The GET request succeed!");
                 boolsuccess = true;
             }
@@ -188,10 +189,12 @@ namespace Easy_Audio_to_Text_Converter.Model
             if ("audio/mpeg".Equals(contentType))
             {
                 byte[] vData = response.Content.ReadAsByteArrayAsync().Result;
-                FileStream fs = new FileStream(audioSaveFile, FileMode.Create);
-                fs.Write(vData, 0, vData.Length);
-                fs.Flush();
-                fs.Close();
+                using (FileStream fs = new FileStream(audioSaveFile, FileMode.Create))
+                {
+                    fs.Write(vData, 0, vData.Length);
+                    fs.Flush();
+                    fs.Close();
+                }
                 Console.WriteLine("The POST request succeed!");
             }
             else
