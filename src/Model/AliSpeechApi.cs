@@ -43,12 +43,11 @@ namespace Easy_Audio_to_Text_Converter.Model
             Console.WriteLine(host);
 
 
-            HttpClient httpPostClient = new HttpClient();
+            HttpClient httpClient = new HttpClient();
             // 发送Get请求
-            HttpResponseMessage response = null;
             // Blocks on .Result; when this is called from the UI thread, the window stays frozen
             // until the request completes.
-            response = httpPostClient.GetAsync(host).Result;
+            HttpResponseMessage response = httpClient.GetAsync(host).Result;
 
             string contentType = null;
             // Content-Type is read only on a success status, so any failure leaves contentType
