@@ -54,10 +54,10 @@ namespace Easy_Audio_to_Text_Converter.Model
             // null and falls through to the error branch.
             if (response.IsSuccessStatusCode)
             {
-                String[] val1 = response.Content.Headers.GetValues("Content-Type").ToArray();
-                if (val1.Length > 0)
+                String[] contentTypes = response.Content.Headers.GetValues("Content-Type").ToArray();
+                if (contentTypes.Length > 0)
                 {
-                    contentType = val1.First();
+                    contentType = contentTypes.First();
                 }
             }
 
@@ -78,12 +78,12 @@ namespace Easy_Audio_to_Text_Converter.Model
             else
             {
                 Console.WriteLine("Response status code and reason phrase: " + response.StatusCode + " " + response.ReasonPhrase);
-                var val = response.Content.ReadAsStringAsync().Result;
+                var responseText = response.Content.ReadAsStringAsync().Result;
 
-                Console.WriteLine("The GET request failed: " + val);
+                Console.WriteLine("The GET request failed: " + responseText);
                 // The error text is kept in shared state so the caller can show it after getting
                 // false back.
-                Helper.AppHelper.AliYunTTSRequestFailer = "The GET request failed: " + val;
+                Helper.AppHelper.AliYunTTSRequestFailer = "The GET request failed: " + responseText;
                 boolsuccess = false;
             }
 
@@ -124,15 +124,15 @@ namespace Easy_Audio_to_Text_Converter.Model
                     // Got json format response.
                     String retJson = sr.ReadToEnd();
                     // prase json.
-                    JObject val = (JObject)JsonConvert.DeserializeObject(retJson);
+                    JObject json = (JObject)JsonConvert.DeserializeObject(retJson);
                     // Token is read as a nested JSON object carrying the Id and ExpireTime fields.
-                    JObject val2 = (JObject)JsonConvert.DeserializeObject(val["Token"].ToString());
+                    JObject tokenJson = (JObject)JsonConvert.DeserializeObject(json["Token"].ToString());
                     // Got token.
-                    tokenStr= val2["Id"].ToString();
+                    tokenStr= tokenJson["Id"].ToString();
                     // accessTokenInfo must hold at least two elements: index 0 is the token, index
                     // 1 its expiry.
                     Helper.AppHelper.accessTokenInfo[0] = tokenStr;
-                    Helper.AppHelper.accessTokenInfo[1] = val2["ExpireTime"].ToString();
+                    Helper.AppHelper.accessTokenInfo[1] = tokenJson["ExpireTime"].ToString();
                     System.IO.File.WriteAllLines(Helper.AppHelper.aliTokenFilePath, Helper.AppHelper.accessTokenInfo);
                 }
             }
@@ -143,8 +143,8 @@ namespace Easy_Audio_to_Text_Converter.Model
                     // Got json format response.
                     String retJson = sr.ReadToEnd();
                     // prase json.
-                    JObject val = (JObject)JsonConvert.DeserializeObject(retJson);
-                    string msg = val["ErrMsg"].ToString();
+                    JObject json = (JObject)JsonConvert.DeserializeObject(retJson);
+                    string msg = json["ErrMsg"].ToString();
                     System.Windows.Forms.MessageBox.Show(msg, "Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                 }
             }
@@ -178,10 +178,10 @@ namespace Easy_Audio_to_Text_Converter.Model
             string contentType = null;
             if (response.IsSuccessStatusCode)
             {
-                String[] val1 = response.Content.Headers.GetValues("Content-Type").ToArray();
-                if (val1.Length > 0)
+                String[] contentTypes = response.Content.Headers.GetValues("Content-Type").ToArray();
+                if (contentTypes.Length > 0)
                 {
-                    contentType = val1.First();
+                    contentType = contentTypes.First();
                 }
             }
 
@@ -199,9 +199,9 @@ namespace Easy_Audio_to_Text_Converter.Model
             else
             {
                 Console.WriteLine("Response status code and reason phrase: " + response.StatusCode + " " + response.ReasonPhrase);
-                var val = response.Content.ReadAsStringAsync().Result;
+                var responseText = response.Content.ReadAsStringAsync().Result;
 
-                Console.WriteLine("The POST request failed: " + val);
+                Console.WriteLine("The POST request failed: " + responseText);
             }
         }
     }
